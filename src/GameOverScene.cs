@@ -1,0 +1,53 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class GameOverScene : MonoBehaviour
+{
+    private FadeIn mfadein;
+    public FadeIn yfadein;//yesmanのフェード
+
+    private bool flg;
+    private bool flg2;
+
+    private MyUtility.ScreenFadeManager fade;
+    // Use this for initialization
+    void Start()
+    {
+        mfadein = GetComponent<FadeIn>();
+        fade = MyUtility.ScreenFadeManager.Instance;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // flg2 starts the title coroutine once, after this object's own fade finishes.
+        if (mfadein.GetIsFinish() &&!flg2)
+        {
+            StartCoroutine(FadeInStart());
+            flg2 = true;
+        }
+        if (!yfadein.GetIsFinish())
+        {
+            return;
+        }
+
+        // flg starts this object's fade only once, after the other fade has finished.
+        if (flg)
+        {
+            return;
+        }
+        mfadein.SetIsFade(true);
+        flg = true;
+    }
+    IEnumerator FadeInStart()
+    {
+        yield return new WaitForSeconds(2f);//2秒待つ
+
+        // A 2 s wait plus a 3 s fade, so the title loads about 5 s after the fade finishes.
+        fade.FadeOut(3f, Color.black, () =>
+        {
+            SceneManager.LoadScene("Title");
+        });
+    }
+}

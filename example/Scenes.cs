@@ -137,7 +137,7 @@ namespace Example
         static void GameOver()
         {
             GameObject yesMan = Make("YesMan", 0, 0, 0);
-            yesMan.AddComponent<Image>();
+            yesMan.AddComponent<Image>().sprite = new Sprite { name = "YesMan" };
             FadeIn yesManFade = Set(yesMan.AddComponent<FadeIn>(), "isFade", true);
             GameObject text = Make("GameOverText", 0, 0, 0);
             text.AddComponent<Text>().text = "GAME OVER";

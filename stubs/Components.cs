@@ -46,7 +46,7 @@ namespace UnityEngine
             hit = new NavMeshHit();
             Vector3 from = transform.position;
             Vector3 d = targetPosition - from;
-            return Engine.Colliders().Any(c =>
+            return Engine.Live<Collider>().Any(c =>
             {
                 Vector3 p = c.transform.position;
                 if (c.isTrigger || Vector3.Distance(p, from) <= c.radius || Vector3.Distance(p, targetPosition) <= c.radius)

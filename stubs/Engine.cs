@@ -68,7 +68,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             StartNew();
             Triggers();
-            foreach (Behaviour b in Live())
+            foreach (Behaviour b in Live<Behaviour>())
             {
                 if (b.started && b.enabled && b.gameObject.activeInHierarchy)
                 {
@@ -107,9 +107,10 @@ namespace UnityEngine
             SceneManager.builders[scene]();
         }
 
-        static Behaviour[] Live()
+        // The components of that kind on active objects.
+        internal static T[] Live<T>()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().ToArray();
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
         }
 
         // Awake for every new component on an active object, then Start for the enabled ones.
@@ -118,12 +119,12 @@ namespace UnityEngine
             for (bool again = true; again;)
             {
                 again = false;
-                foreach (Behaviour b in Live().Where(b => !b.awoken))
+                foreach (Behaviour b in Live<Behaviour>().Where(b => !b.awoken))
                 {
                     b.awoken = again = true;
                     Call(b, "Awake", null);
                 }
-                foreach (Behaviour b in Live().Where(b => !b.started && b.enabled))
+                foreach (Behaviour b in Live<Behaviour>().Where(b => !b.started && b.enabled))
                 {
                     b.started = again = true;
                     Call(b, "Start", null);
@@ -131,15 +132,10 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<Collider> Colliders()
-        {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().ToArray();
-        }
-
         // Enter once when two colliders come to overlap, Stay while they do, Exit when they part.
         static void Triggers()
         {
-            Collider[] all = Colliders().OrderBy(c => c.id).ToArray();
+            Collider[] all = Live<Collider>().OrderBy(c => c.id).ToArray();
             HashSet<(Collider, Collider)> current = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < all.Length; i++)
             {

@@ -165,14 +165,20 @@ namespace UnityEngine
 
         static void Send(Collider a, Collider b, string message)
         {
-            foreach (MonoBehaviour mb in a.gameObject.components.OfType<MonoBehaviour>().ToArray())
+            Message(a.gameObject, message, b);
+            Message(b.gameObject, message, a);
+        }
+
+        // Calls the method of that name on every MonoBehaviour of the object; false when none
+        // has it.
+        internal static bool Message(GameObject target, string name, object value)
+        {
+            bool received = false;
+            foreach (MonoBehaviour mb in target.components.OfType<MonoBehaviour>().ToArray())
             {
-                Call(mb, message, b);
+                received |= Call(mb, name, value);
             }
-            foreach (MonoBehaviour mb in b.gameObject.components.OfType<MonoBehaviour>().ToArray())
-            {
-                Call(mb, message, a);
-            }
+            return received;
         }
 
         // Calls the method of that name, public or not, as Unity does; an exception is printed

@@ -223,12 +223,7 @@ namespace UnityEngine
         // Calls the method of that name on every MonoBehaviour of the object.
         public void SendMessage(string methodName, object value = null)
         {
-            bool received = false;
-            foreach (MonoBehaviour mb in gameObject.components.OfType<MonoBehaviour>().ToArray())
-            {
-                received |= Engine.Call(mb, methodName, value);
-            }
-            if (!received)
+            if (!Engine.Message(gameObject, methodName, value))
             {
                 Engine.Print("SendMessage " + methodName + " has no receiver!");
             }

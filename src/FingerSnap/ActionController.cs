@@ -215,7 +215,7 @@ namespace FingerSnap
             // Removing the controller stops player movement during the 2 s black fade before
             // GameOver loads.
             Destroy(GetComponent<FirstPersonController>());
-            fade.FadeIn(2f, Color.black, () =>
+            fade.FadeOut(2f, Color.black, () =>
             {
                 SceneManager.LoadScene("GameOver");
             });

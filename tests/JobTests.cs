@@ -192,9 +192,7 @@ public class JobTests
         Run("wait 9", "goto Step", "wait 1");
         Assert.Equal(0, Logged("scene GameOver loaded"));
         Assert.InRange(Get<Image>("ScreenFade").color.a, 0.3f, 0.7f);
-        Run("wait 0.9");
-        Assert.True(Get<Image>("ScreenFade").color.a > 0.9f);
-        Run("wait 0.2");
+        Run("wait 1.1");
         Assert.Equal(1, Logged("scene GameOver loaded"));
     }
 

@@ -161,10 +161,10 @@ namespace FingerSnap
             fade.FadeOut(0.05f, Color.white, () =>
             {
                 // Change takes no argument, so start and end of the wave are told apart only
-                // through GetIsWave.
+                // through SetIsWave.
                 allSonarSet.Change();//マテリアル変更
                 fade.FadeIn(0.2f, Color.white, null);
-                sonar.GetIsWave(isWave);
+                sonar.SetIsWave(isWave);
 
                 // SendMessage requires a receiver on this object by default, otherwise Unity logs
                 // an error.

@@ -25,7 +25,7 @@ namespace FingerSnap
         /// <summary>
         /// true starts the wave; false ends it and shrinks the sphere back to nothing.
         /// </summary>
-        public void GetIsWave(bool flg)
+        public void SetIsWave(bool flg)
         {
             isWave = flg;
             if (!isWave)

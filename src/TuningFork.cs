@@ -50,9 +50,7 @@ public class TuningFork : MonoBehaviour
 
         // Assumes the player carries an ActionController, or this throws every frame while inside
         // the trigger.
-        bool isTuning = collider.GetComponent<FingerSnap.ActionController>().IsSnap;
-
-        if (!isTuning)
+        if (!collider.GetComponent<FingerSnap.ActionController>().IsSnap)
         {
             return;
         }

@@ -250,7 +250,7 @@ namespace FingerSnap
 
             // DeadPlayer takes over the camera and loads GameOver.
             Destroy(GetComponent<FirstPersonController>());
-            DeadPlayer dead = gameObject.AddComponent<DeadPlayer>();
+            gameObject.AddComponent<DeadPlayer>();
         }
 
         //Wall_PageDoor

@@ -68,10 +68,9 @@ namespace FingerSnap
         void Update()
         {
             //オブジェクト自身の回転を実行
-            Vector3 temp = Vector3.Normalize(axis) * Rotation();
             // Turns speed times deltaTime degrees per frame around the normalized axis; a zero
             // axis gives no turn.
-            transform.Rotate(temp);
+            transform.Rotate(Vector3.Normalize(axis) * Rotation());
         }
 
 

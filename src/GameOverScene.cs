@@ -7,8 +7,8 @@ public class GameOverScene : MonoBehaviour
     private FadeIn mfadein;
     public FadeIn yfadein;//yesmanのフェード
 
-    private bool flg;
-    private bool flg2;
+    private bool isFadeStarted;
+    private bool isTitleFadeStarted;
 
     private MyUtility.ScreenFadeManager fade;
     // Use this for initialization
@@ -21,24 +21,24 @@ public class GameOverScene : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // flg2 starts the title coroutine once, after this object's own fade finishes.
-        if (mfadein.GetIsFinish() &&!flg2)
+        // The title coroutine starts once, after this object's own fade finishes.
+        if (mfadein.GetIsFinish() &&!isTitleFadeStarted)
         {
             StartCoroutine(FadeInStart());
-            flg2 = true;
+            isTitleFadeStarted = true;
         }
         if (!yfadein.GetIsFinish())
         {
             return;
         }
 
-        // flg starts this object's fade only once, after the other fade has finished.
-        if (flg)
+        // This object's fade starts only once, after the other fade has finished.
+        if (isFadeStarted)
         {
             return;
         }
         mfadein.SetIsFade(true);
-        flg = true;
+        isFadeStarted = true;
     }
     IEnumerator FadeInStart()
     {

@@ -17,8 +17,8 @@ namespace FingerSnap
         private Pausable pausable;
         public ItemController itm;
 
-        private bool setFlg;
-        private bool flg;
+        private bool isPanelShown;
+        private bool isPanelQueued;
         void Start()
         {
             pausable = GameObject.FindGameObjectWithTag("Pausable")
@@ -41,7 +41,7 @@ namespace FingerSnap
                     doors[i].State = DoorState.Close;
                     audio_M.PlaySe(SEType.GETKEY);
                     // Queues the key-obtained panel handled in GetKeyPanel.
-                    flg = true;
+                    isPanelQueued = true;
 
                     Destroy(keys[i].gameObject);
                     //キーとドアのリストから要素を削除する
@@ -54,7 +54,7 @@ namespace FingerSnap
 
         void GetKeyPanel()
         {
-            if (!flg)
+            if (!isPanelQueued)
             {
                 return;
             }
@@ -65,7 +65,7 @@ namespace FingerSnap
             if (itm.imgEnabled)
             {
                 // Closing needs a panel shown here and a fresh Action press.
-                if (!setFlg)
+                if (!isPanelShown)
                 {
                     return;
                 }
@@ -73,7 +73,7 @@ namespace FingerSnap
                 {
                     return;
                 }
-                flg = false;
+                isPanelQueued = false;
                 itm.FeadOut(pausable);
                 return;
             }
@@ -86,7 +86,7 @@ namespace FingerSnap
             {
                 return;
             }
-            setFlg = true;
+            isPanelShown = true;
             audio_M.PlaySe(SEType.ITEMGET);
             itm.SetImg(sprite, true);
             // The game stays paused while the panel is up; FeadOut is handed the pausable.

@@ -137,15 +137,15 @@ namespace FingerSnap
         {
             Vector3 p = eventPivot.transform.position;
             // Converts degrees to radians, e.g. 180 becomes PI.
-            float rag = Mathf.PI * angle / 180;
+            float rad = Mathf.PI * angle / 180;
             // The arc has a fixed radius of 1 and lies in the X-Y plane around the pivot. Z is
             // kept as it is.
-            float qx = p.x + Mathf.Cos(rag) * 1f;
-            float qz = p.y + Mathf.Sin(rag) * 1f;
+            float qx = p.x + Mathf.Cos(rad) * 1f;
+            float qy = p.y + Mathf.Sin(rad) * 1f;
             // Pitch grows at the same rate the angle shrinks, so across the 90 degree sweep the
             // camera tilts by about 90 degrees.
             this.transform.Rotate(rotateSpeed * Time.deltaTime, 0, 0);
-            Vector3 newP = new Vector3(qx, qz, this.transform.position.z);
+            Vector3 newP = new Vector3(qx, qy, this.transform.position.z);
 
             this.transform.position = newP;
             angle -= rotateSpeed * Time.deltaTime;
@@ -180,10 +180,10 @@ namespace FingerSnap
                 // The int overload of Random.Range excludes its maximum, so this is 0 to 0.4 extra
                 // degrees per frame. Because it is per frame, the turn gets faster at higher frame
                 // rates.
-                float time = Random.Range(0, 5) * 0.1f;
+                float extraDegree = Random.Range(0, 5) * 0.1f;
                 // Values -2 to 1 give -0.02 to 0.01 degrees of pitch jitter per frame.
                 float l_f_rand = Random.Range(-2, 2) * 0.01f;
-                this.transform.Rotate(new Vector3(l_f_rand, 50 * Time.deltaTime + time));
+                this.transform.Rotate(new Vector3(l_f_rand, 50 * Time.deltaTime + extraDegree));
                 return;
             }
             state = FirstEventState.Rigth_F;
@@ -196,9 +196,9 @@ namespace FingerSnap
             if (rigthTemp_B < -0.1f)
             {
             
-                float time = Random.Range(0, 5) * 0.1f;
+                float extraDegree = Random.Range(0, 5) * 0.1f;
            
-                this.transform.Rotate(new Vector3(0, -(50 * Time.deltaTime + time)));
+                this.transform.Rotate(new Vector3(0, -(50 * Time.deltaTime + extraDegree)));
                 return;
             }
             state = FirstEventState.Rigth_B;
@@ -212,9 +212,9 @@ namespace FingerSnap
             if (leftTemp > -0.1f)
             {
       
-                float time = Random.Range(0, 5) * 0.1f;
+                float extraDegree = Random.Range(0, 5) * 0.1f;
                 float l_f_rand = Random.Range(-2, 2) * 0.01f;
-                this.transform.Rotate(new Vector3(l_f_rand, -(50 * Time.deltaTime + time)));
+                this.transform.Rotate(new Vector3(l_f_rand, -(50 * Time.deltaTime + extraDegree)));
                 return;
             }
             state = FirstEventState.Left_F;
@@ -226,8 +226,8 @@ namespace FingerSnap
             if (leftTemp_B > -0.1f)
             {
                 
-                float time = Random.Range(0, 5) * 0.1f;
-                this.transform.Rotate(new Vector3(0, 50 * Time.deltaTime + time));
+                float extraDegree = Random.Range(0, 5) * 0.1f;
+                this.transform.Rotate(new Vector3(0, 50 * Time.deltaTime + extraDegree));
                 return;
             }
             state = FirstEventState.Left_B;

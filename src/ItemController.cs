@@ -110,11 +110,11 @@ public class ItemController : MonoBehaviour
     }
     void Down()
     {
-        bool isPanelIn = PanelFeadOut();
+        bool isPanelOut = PanelFeadOut();
 
         if (trans.position.y <= 0)
         {
-            if (isPanelIn)
+            if (isPanelOut)
             {
                 isDown = false;
             }

@@ -260,9 +260,9 @@ namespace FingerSnap
             {
                 return;
             }
-            DoorControl doorState = collider.GetComponent<DoorControl>();
+            DoorControl door = collider.GetComponent<DoorControl>();
 
-            if (doorState.State == DoorState.Lock)
+            if (door.State == DoorState.Lock)
             {
                 // The locked message is hidden again only when the player leaves the door trigger.
                 doortext.enabled = true;
@@ -273,7 +273,7 @@ namespace FingerSnap
             {
                 return;
             }
-            doorState.DoorAction();
+            door.DoorAction();
         }
         private void OnTriggerExitDoor(Collider collider)
         {
